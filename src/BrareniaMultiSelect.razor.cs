@@ -1,0 +1,73 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.JSInterop;
+using System.Runtime.CompilerServices;
+
+namespace MireVel
+{
+    /// <summary>
+    /// Renders brarenia-select with multiselect always "true"; options come from Items through
+    /// script, not from markup.
+    /// </summary>
+    public class BrareniaMultiSelect : ComponentBase, IDisposable
+    {
+        [Inject] private IJSRuntime JSRuntime { get; set; }
+
+        [Parameter] public string Id { get; set; } = Guid.NewGuid().ToString();
+        [Parameter] public string Name { get; set; } = "";
+        [Parameter] public object Value { get; set; }
+        [Parameter] public string Placeholder { get; set; }
+        [Parameter] public Boolean Disabled { get; set; } = false;
+        [Parameter] public string Warning { get; set; }
+        [Parameter] public string Error { get; set; }
+        [Parameter] public BrareniaSelect.cItems[] Items { get; set; }
+        [Parameter] public EventCallback<object> ValueChanged { get; set; }
+
+        /// <summary>
+        /// The value arrives from script as an untyped object and is stored as is, with no
+        /// conversion or equality check.
+        /// </summary>
+        [JSInvokable]
+        public Task<Boolean> OnUpdateValue(object updatedValue)
+        {
+            Value = updatedValue;
+            ValueChanged.InvokeAsync(Value);
+            return Task.FromResult(true);
+        }
+
+        private DotNetObjectReference<BrareniaMultiSelect> dotNetHelper;
+
+        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        {
+            __builder.OpenElement(0, "brarenia-select");
+            __builder.AddAttribute(1, "id", Id);
+            __builder.AddAttribute(2, "name", Name);
+            __builder.AddAttribute(3, "value", Value);
+            __builder.AddAttribute(4, "disabled", Disabled);
+            __builder.AddAttribute(5, "placeholder", Placeholder);
+            __builder.AddAttribute(6, "multiselect", "true");
+            __builder.AddAttribute(7, "warning", Warning);
+            __builder.AddAttribute(8, "error", Error);
+            __builder.CloseElement();
+        }
+        protected override async Task OnAfterRenderAsync(bool firstRender)
+        {
+            if (firstRender)
+            {
+                dotNetHelper = DotNetObjectReference.Create(this);
+
+                if (!JsInteroptCreateJsScript.wasSet)
+                    await Task.Delay(1000); // wait 1s for load all JS (this delay is only loaded 1 time, on startup)
+
+                // Uses the same init function as the text and number inputs, not a select-specific
+                // one.
+                await JSRuntime.InvokeVoidAsync("initBrareniaInput", Id, dotNetHelper);
+
+                // Options are sent only after init and only when Items is set; with null Items the
+                // list stays empty.
+                if (Items != null)
+                    await JSRuntime.InvokeVoidAsync("setBrareniaSelect", Id, Items);
+            }
+        }
+        public void Dispose() { dotNetHelper?.Dispose(); }
+    }
+}
