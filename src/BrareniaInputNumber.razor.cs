@@ -122,6 +122,11 @@ namespace MireVel
         }
 
         /// <summary>
+        /// Value as invariant-culture text, the counterpart of TryParseValueFromString.
+        /// </summary>
+        protected string? FormatValueAsString(TValue? value) => Convert.ToString(value, CultureInfo.InvariantCulture);
+
+        /// <summary>
         /// Every field is serialised, so unset numbers reach script as 0.
         /// </summary>
         public class cInputProps

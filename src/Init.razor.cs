@@ -5,8 +5,10 @@ namespace MireVel;
 
 public static class Init
 {
-    [Inject]
-    static IJSRuntime JsRuntime { get; set; }
+    /// <summary>
+    /// The app's runtime, handed in before StartUp (a static is never injected).
+    /// </summary>
+    public static IJSRuntime JsRuntime { get; set; }
     /// <summary>
     /// Retries LoadJS until wasSet is true, giving up with false after 1000 attempts.
     /// </summary>
@@ -37,8 +39,9 @@ internal class JsInteroptCreateJsScript
             return false;
         if (!wasSet)
         {
+            // Importing the module puts its functions on window, where the components call them.
+            await jsRuntime.InvokeAsync<IJSObjectReference>("import", "./_content/MireVel/MireVel.js");
             wasSet = true;
-            await Task.Delay(100);
         }
         return wasSet;
     }
