@@ -77,7 +77,6 @@ public enum eGridType
 
 public enum eGuttersSize
 {
-    none,
     sm,
     md,
     lg
