@@ -20,7 +20,7 @@ public class BrareniaBox : ComponentBase, IDisposable
     /// Stores the enum; the setter also derives the attribute string written to header-color.
     /// </summary>
     eHeaderColor _headerColor { get; set; }
-    string headerColor { get; set; }
+    string headerColor { get; set; } = "default";
     [Parameter]
     public eHeaderColor HeaderColor
     {
@@ -30,7 +30,8 @@ public class BrareniaBox : ComponentBase, IDisposable
             _headerColor = value;
             switch (value)
             {
-                // Unlisted values, including the default, map to "default".
+                // Unlisted values, including the default, map to "default", as does an unset
+                // HeaderColor.
                 default:
                     headerColor = "default";
                     break;

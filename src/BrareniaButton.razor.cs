@@ -55,10 +55,11 @@ public class BrareniaButton : ComponentBase
         builder.AddAttribute(6, "type", Type);
         // Checks Disabled at click time, so a disabled button swallows clicks even if the element
         // still raises them.
-        builder.AddAttribute(7, "onclick", new Action(() =>
+        builder.AddAttribute(7, "onclick", new Func<Task>(() =>
         {
             if (!Disabled)
-                OnClicked.InvokeAsync();
+                return OnClicked.InvokeAsync();
+            return Task.CompletedTask;
         }));
         builder.AddContent(8, ChildContent);
         builder.CloseElement();

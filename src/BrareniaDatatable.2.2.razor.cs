@@ -61,7 +61,7 @@ namespace MireVel
                     // TSelectedItem.
                     SelectedItem = (TSelectedItem)item;
                     testItem = item;
-                    SelectedItemChanged.InvokeAsync(SelectedItem);
+                    return SelectedItemChanged.InvokeAsync(SelectedItem);
                 }));
                 // Marks the row whose object equals SelectedItem by the default comparer for
                 // TSelectedItem, which is reference equality unless that type overrides Equals.

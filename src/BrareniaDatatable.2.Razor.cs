@@ -71,8 +71,9 @@ public class BrareniaDatatable<TTableItem> : ComponentBase
         }
 
         // Any direction other than "asc" or "desc" leaves the order unchanged. Sorting is applied
-        // to ItemsQueryable, so with no Items it stacks on the previous sort.
-        if (sortArgs != null)
+        // to ItemsQueryable, so with no Items it stacks on the previous sort; with neither set
+        // there is nothing to sort yet.
+        if (sortArgs != null && ItemsQueryable != null)
         {
             if (sortArgs.SortDirection == "asc")
             {
@@ -125,7 +126,7 @@ public class BrareniaDatatable<TTableItem> : ComponentBase
                 builder.AddAttribute(15, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, e =>
                 {
                     SelectedItem = item;
-                    SelectedItemChanged.InvokeAsync(SelectedItem);
+                    return SelectedItemChanged.InvokeAsync(SelectedItem);
                 }));
                 // Uses default equality, so reference types match only by Equals.
                 builder.AddAttribute(16, "selected", EqualityComparer<TTableItem>.Default.Equals(item, SelectedItem));

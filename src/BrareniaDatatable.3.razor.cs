@@ -65,9 +65,9 @@ namespace MireVel
             }
             catch (Exception e)
             {
-                // Any failure of the script call is reported only as this trace message and never
-                // rethrown to the caller.
-                System.Diagnostics.Trace.TraceError("Please call MireVel.Init.StartUp() on Startup like MainLayout.razor");
+                // Any failure of the script call is reported only as this trace message, with its
+                // cause, and never rethrown to the caller.
+                System.Diagnostics.Trace.TraceError("Please call MireVel.Init.StartUp() on Startup like MainLayout.razor: " + e);
             }
 
         }

@@ -4,7 +4,7 @@ using Microsoft.JSInterop;
 
 namespace MireVel;
 
-public class BrareniaDatatableHeaderCell<TTableItem> : ComponentBase
+public class BrareniaDatatableHeaderCell<TTableItem> : ComponentBase, IDisposable
 {
     //Parameters
     [Parameter]
@@ -37,13 +37,14 @@ public class BrareniaDatatableHeaderCell<TTableItem> : ComponentBase
     }
 
     private DotNetObjectReference<BrareniaDatatableHeaderCell<TTableItem>> dotNetHelper;
+    public void Dispose() => dotNetHelper?.Dispose();
     protected override async Task OnAfterRenderAsync(bool firstRender)
     {
         if (firstRender)
         {
             await JsInteroptCreateJsScript.LoadJS(JSRuntime);
 
-            // The reference lets script call OnSort with the chosen direction.
+            // The reference lets script call OnSort with the chosen direction; it is released in Dispose.
             dotNetHelper = DotNetObjectReference.Create(this);
             if (!JsInteroptCreateJsScript.wasSet)
                 await Task.Delay(1000);

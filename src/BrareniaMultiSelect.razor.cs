@@ -35,6 +35,7 @@ namespace MireVel
         }
 
         private DotNetObjectReference<BrareniaMultiSelect> dotNetHelper;
+        private BrareniaSelect.cItems[] sentItems;
 
         protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
         {
@@ -61,11 +62,14 @@ namespace MireVel
                 // Uses the same init function as the text and number inputs, not a select-specific
                 // one.
                 await JSRuntime.InvokeVoidAsync("initBrareniaInput", Id, dotNetHelper);
+            }
 
-                // Options are sent only after init and only when Items is set; with null Items the
-                // list stays empty.
-                if (Items != null)
-                    await JSRuntime.InvokeVoidAsync("setBrareniaSelect", Id, Items);
+            // Options are sent after init, again whenever Items is set to another list; with null
+            // Items the list stays empty.
+            if (Items != null && Items != sentItems)
+            {
+                sentItems = Items;
+                await JSRuntime.InvokeVoidAsync("setBrareniaSelect", Id, Items);
             }
         }
         public void Dispose() { dotNetHelper?.Dispose(); }

@@ -22,7 +22,7 @@ public class BrareniaNavigationItem : ComponentBase
         builder.AddAttribute(2, "info", Info);
         builder.AddAttribute(3, "empty", Empty);
         builder.AddAttribute(4, "nav-link", NavLink);
-        builder.AddAttribute(5, "onclick", new Action(() => NavItemClicked.InvokeAsync(NavLink)));
+        builder.AddAttribute(5, "onclick", new Func<Task>(() => NavItemClicked.InvokeAsync(NavLink)));
         builder.AddContent(6, ChildContent);
         builder.CloseElement();
     }

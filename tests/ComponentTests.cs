@@ -150,6 +150,23 @@ public class ComponentTests : BunitContext
         cut.FindAll("brarenia-datatable-row")[0].Click();
         Assert.Equal("Cy", selected.Name);
         Assert.True(cut.FindAll("brarenia-datatable-row")[0].HasAttribute("selected"));
+
+        // Leaving the page releases each header cell's reference held by script.
+        await DisposeComponentsAsync();
+        Assert.Throws<ObjectDisposedException>(() => Script<BrareniaDatatableHeaderCell<Person>>("initBrareniaDataTableHeaderRow", cells[0].Id));
+    }
+
+    [Fact]
+    public async Task TypedDatatable_sorted_before_its_items_arrive_shows_them_sorted()
+    {
+        var cut = Render<BrareniaDatatable<Person>>(p => p
+            .Add(t => t.Columns, new[] { new cBrareniaDatatableColumn<Person> { label = "Name", Field = x => x.Name, Sortable = true } }));
+        var id = cut.Find("brarenia-datatable-header-cell").Id;
+
+        await cut.InvokeAsync(() => Script<BrareniaDatatableHeaderCell<Person>>("initBrareniaDataTableHeaderRow", id).OnSort("asc"));
+        cut.Render(p => p.Add(t => t.Items, null));
+        cut.Render(p => p.Add(t => t.Items, new[] { new Person("Bob", 40), new Person("Ann", 31) }));
+        Assert.Equal(new[] { "Ann", "Bob" }, cut.FindAll("brarenia-datatable-row").Select(r => r.TextContent));
     }
 
     [Fact]
@@ -326,6 +343,12 @@ public class ComponentTests : BunitContext
         var values = new[] { "r", "b" };
         await cut.InvokeAsync(() => Script<BrareniaMultiSelect>("initBrareniaInput", "s1").OnUpdateValue(values));
         Assert.Same(values, chosen);
+
+        // Items loaded after the first render reach script too, once.
+        var loaded = new[] { new BrareniaSelect.cItems { Text = "Green", Value = "g" } };
+        cut.Render(p => p.Add(s => s.Items, loaded));
+        cut.Render(p => p.Add(s => s.Items, loaded));
+        Assert.Equal(new object[] { items, loaded }, JSInterop.Invocations["setBrareniaSelect"].Select(i => i.Arguments[1]));
     }
 
     [Fact]
