@@ -15,39 +15,39 @@ using System.Reflection;
 /// </summary>
 public class BrareniaDatatable2 : ComponentBase
 {
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "brarenia-datatable");
-        __builder.AddAttribute(1, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, delegate (Microsoft.AspNetCore.Components.Web.MouseEventArgs e)
+        builder.OpenElement(0, "brarenia-datatable");
+        builder.AddAttribute(1, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, e =>
         {
-            System.Diagnostics.Trace.WriteLine("DataTableOnClick " + e.Detail.ToString());
+            Trace.WriteLine("DataTableOnClick " + e.Detail.ToString());
         }
         ));
-        __builder.AddAttribute(2, "id", Id);
-        __builder.AddAttribute(3, "pageSize", PageSize);
-        __builder.AddAttribute(4, "pagination", Pagination);
-        __builder.AddAttribute(5, "pageSizeMenu", PageSizeMenu);
-        __builder.AddAttribute(6, "selectable", Selectable);
-        __builder.AddAttribute(7, "rowSelected", "OnRowSelected");
+        builder.AddAttribute(2, "id", Id);
+        builder.AddAttribute(3, "pageSize", PageSize);
+        builder.AddAttribute(4, "pagination", Pagination);
+        builder.AddAttribute(5, "pageSizeMenu", PageSizeMenu);
+        builder.AddAttribute(6, "selectable", Selectable);
+        builder.AddAttribute(7, "rowSelected", "OnRowSelected");
 
-        __builder.OpenElement(8, "brarenia-datatable-header-row");
+        builder.OpenElement(8, "brarenia-datatable-header-row");
         // Throws if Columns or Data is null, since both are iterated without a check; each header
         // cell keeps the order of Columns, which the data cells repeat.
         foreach (var col in Columns)
         {
-            __builder.OpenElement(9, "brarenia-datatable-header-cell");
-            __builder.AddContent(10, col.label);
+            builder.OpenElement(9, "brarenia-datatable-header-cell");
+            builder.AddContent(10, col.label);
 
-            __builder.CloseElement();
+            builder.CloseElement();
         }
 
-        __builder.CloseElement();
+        builder.CloseElement();
 
 
         foreach (var item in Data)
         {
-            __builder.OpenElement(11, "brarenia-datatable-row");
-            __builder.AddAttribute(12, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, delegate (Microsoft.AspNetCore.Components.Web.MouseEventArgs e)
+            builder.OpenElement(11, "brarenia-datatable-row");
+            builder.AddAttribute(12, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, e =>
             {
                 // Captures this row's own item; the change is local to the component and is not
                 // reported back through any callback, so a parent re-render can overwrite it.
@@ -57,18 +57,18 @@ public class BrareniaDatatable2 : ComponentBase
             // Reference equality unless the record type overrides ==; a row matches only when it
             // holds the same instance as SelectedItem, so an equal copy passed in stays
             // unselected.
-            __builder.AddAttribute(13, "selected", item == SelectedItem);
+            builder.AddAttribute(13, "selected", item == SelectedItem);
             foreach (var col in Columns)
             {
-                __builder.OpenElement(14, "brarenia-datatable-cell");
-                __builder.AddContent(15, SearchPropertyValue(col, item));
+                builder.OpenElement(14, "brarenia-datatable-cell");
+                builder.AddContent(15, SearchPropertyValue(col, item));
 
-                __builder.CloseElement();
+                builder.CloseElement();
             }
-            __builder.CloseElement();
+            builder.CloseElement();
         }
 
-        __builder.CloseElement();
+        builder.CloseElement();
 
     }
 

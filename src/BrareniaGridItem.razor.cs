@@ -1,5 +1,6 @@
 using System.Net.Http.Json;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
 
 namespace MireVel
 {
@@ -62,16 +63,16 @@ namespace MireVel
         private string offset { get; set; } = "{ }";
         private string gutters { get; set; } = "{ }";
 
-        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "brarenia-grid-item");
-            __builder.AddAttribute(1, "id", Id);
-            __builder.AddAttribute(2, "class", CssClass);
-            __builder.AddAttribute(3, "size", size);
-            __builder.AddAttribute(4, "offset", offset);
-            __builder.AddAttribute(5, "gutters", gutters);
-            __builder.AddContent(6, ChildContent);
-            __builder.CloseElement();
+            builder.OpenElement(0, "brarenia-grid-item");
+            builder.AddAttribute(1, "id", Id);
+            builder.AddAttribute(2, "class", CssClass);
+            builder.AddAttribute(3, "size", size);
+            builder.AddAttribute(4, "offset", offset);
+            builder.AddAttribute(5, "gutters", gutters);
+            builder.AddContent(6, ChildContent);
+            builder.CloseElement();
         }
 
         public class SizeAndOffset

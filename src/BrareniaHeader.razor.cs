@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
 
 namespace MireVel
@@ -22,13 +23,13 @@ namespace MireVel
 
         private DotNetObjectReference<BrareniaHeader> dotNetHelper;
 
-        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "brarenia-header-new");
-            __builder.AddAttribute(1, "id", Id);
-            __builder.AddAttribute(2, "header", Header);
-            __builder.AddAttribute(3, "user-initials", UserInitials);
-            __builder.CloseElement();
+            builder.OpenElement(0, "brarenia-header-new");
+            builder.AddAttribute(1, "id", Id);
+            builder.AddAttribute(2, "header", Header);
+            builder.AddAttribute(3, "user-initials", UserInitials);
+            builder.CloseElement();
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
 
 namespace MireVel
@@ -27,18 +28,18 @@ namespace MireVel
 
         private DotNetObjectReference<BrareniaInputCheckbox> dotNetHelper;
 
-        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "brarenia-checkbox");
-            __builder.AddAttribute(1, "id", Id);
-            __builder.AddAttribute(2, "name", Name);
-            __builder.AddAttribute(3, "checked", Checked);
-            __builder.AddAttribute(4, "label-position", LabelPosition);
-            __builder.AddAttribute(5, "disabled", Disabled);
-            __builder.AddAttribute(6, "warning", Warning);
-            __builder.AddAttribute(7, "error", Error);
-            __builder.AddContent(8, ChildContent);
-            __builder.CloseElement();
+            builder.OpenElement(0, "brarenia-checkbox");
+            builder.AddAttribute(1, "id", Id);
+            builder.AddAttribute(2, "name", Name);
+            builder.AddAttribute(3, "checked", Checked);
+            builder.AddAttribute(4, "label-position", LabelPosition);
+            builder.AddAttribute(5, "disabled", Disabled);
+            builder.AddAttribute(6, "warning", Warning);
+            builder.AddAttribute(7, "error", Error);
+            builder.AddContent(8, ChildContent);
+            builder.CloseElement();
         }
 
         /// <summary>

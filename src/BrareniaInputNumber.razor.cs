@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
@@ -73,19 +74,19 @@ namespace MireVel
 
         private DotNetObjectReference<BrareniaInputNumber<TValue>> dotNetHelper;
 
-        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "brarenia-input");
-            __builder.AddAttribute(1, "id", Id);
-            __builder.AddAttribute(2, "name", Name);
-            __builder.AddAttribute(3, "value", sValue);
-            __builder.AddAttribute(4, "type", DisplayType.ToString());
-            __builder.AddAttribute(5, "text-align", TextAlign.ToString());
-            __builder.AddAttribute(6, "disabled", Disabled);
-            __builder.AddAttribute(7, "placeholder", Placeholder);
-            __builder.AddAttribute(8, "warning", Warning);
-            __builder.AddAttribute(9, "error", Error);
-            __builder.CloseElement();
+            builder.OpenElement(0, "brarenia-input");
+            builder.AddAttribute(1, "id", Id);
+            builder.AddAttribute(2, "name", Name);
+            builder.AddAttribute(3, "value", sValue);
+            builder.AddAttribute(4, "type", DisplayType.ToString());
+            builder.AddAttribute(5, "text-align", TextAlign.ToString());
+            builder.AddAttribute(6, "disabled", Disabled);
+            builder.AddAttribute(7, "placeholder", Placeholder);
+            builder.AddAttribute(8, "warning", Warning);
+            builder.AddAttribute(9, "error", Error);
+            builder.CloseElement();
         }
 
         protected override async Task OnAfterRenderAsync(bool firstRender)

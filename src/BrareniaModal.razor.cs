@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
 
 namespace MireVel
@@ -22,18 +23,18 @@ namespace MireVel
 
         [Parameter] public RenderFragment ChildContent { get; set; }
 
-        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "brarenia-modal");
-            __builder.AddAttribute(1, "id", Id);
-            __builder.AddAttribute(2, "name", Name);
-            __builder.AddAttribute(3, "class", CssClass);
-            __builder.AddAttribute(4, "open", Open);
-            __builder.AddAttribute(5, "fullscreen", Fullscreen);
-            __builder.AddAttribute(6, "animation", Animation);
-            __builder.AddAttribute(7, "ribbon", Ribbon);
-            __builder.AddContent(8, ChildContent);
-            __builder.CloseElement();
+            builder.OpenElement(0, "brarenia-modal");
+            builder.AddAttribute(1, "id", Id);
+            builder.AddAttribute(2, "name", Name);
+            builder.AddAttribute(3, "class", CssClass);
+            builder.AddAttribute(4, "open", Open);
+            builder.AddAttribute(5, "fullscreen", Fullscreen);
+            builder.AddAttribute(6, "animation", Animation);
+            builder.AddAttribute(7, "ribbon", Ribbon);
+            builder.AddContent(8, ChildContent);
+            builder.CloseElement();
         }
 
         private DotNetObjectReference<BrareniaModal> dotNetHelper;

@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
 using System.Runtime.CompilerServices;
 
@@ -37,18 +38,18 @@ namespace MireVel
         private DotNetObjectReference<BrareniaMultiSelect> dotNetHelper;
         private BrareniaSelect.cItems[] sentItems;
 
-        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "brarenia-select");
-            __builder.AddAttribute(1, "id", Id);
-            __builder.AddAttribute(2, "name", Name);
-            __builder.AddAttribute(3, "value", Value);
-            __builder.AddAttribute(4, "disabled", Disabled);
-            __builder.AddAttribute(5, "placeholder", Placeholder);
-            __builder.AddAttribute(6, "multiselect", "true");
-            __builder.AddAttribute(7, "warning", Warning);
-            __builder.AddAttribute(8, "error", Error);
-            __builder.CloseElement();
+            builder.OpenElement(0, "brarenia-select");
+            builder.AddAttribute(1, "id", Id);
+            builder.AddAttribute(2, "name", Name);
+            builder.AddAttribute(3, "value", Value);
+            builder.AddAttribute(4, "disabled", Disabled);
+            builder.AddAttribute(5, "placeholder", Placeholder);
+            builder.AddAttribute(6, "multiselect", "true");
+            builder.AddAttribute(7, "warning", Warning);
+            builder.AddAttribute(8, "error", Error);
+            builder.CloseElement();
         }
         protected override async Task OnAfterRenderAsync(bool firstRender)
         {

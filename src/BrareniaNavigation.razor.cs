@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
 using System.Net.Http.Json;
 
 namespace MireVel
@@ -14,44 +15,44 @@ namespace MireVel
         [Parameter] public RenderFragment ChildContent { get; set; }
         [Parameter] public EventCallback<string> NavItemClicked { get; set; }
 
-        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            __builder.OpenElement(0, "brarenia-nav");
-            __builder.AddAttribute(1, "id", Id);
-            __builder.AddAttribute(2, "compact", Compact);
+            builder.OpenElement(0, "brarenia-nav");
+            builder.AddAttribute(1, "id", Id);
+            builder.AddAttribute(2, "compact", Compact);
 
             // Items must be set; a null list throws here while rendering.
             foreach (var item in Items)
             {
-                __builder.OpenComponent<BrareniaNavigationItem>(3);
-                __builder.AddComponentParameter(4, "Header", item.Header);
-                __builder.AddComponentParameter(5, "Info", item.Info);
-                __builder.AddComponentParameter(6, "Empty", item.Empty);
-                __builder.AddComponentParameter(7, "NavLink", item.NavigationLink);
+                builder.OpenComponent<BrareniaNavigationItem>(3);
+                builder.AddComponentParameter(4, "Header", item.Header);
+                builder.AddComponentParameter(5, "Info", item.Info);
+                builder.AddComponentParameter(6, "Empty", item.Empty);
+                builder.AddComponentParameter(7, "NavLink", item.NavigationLink);
                 // Every item shares this handler, so the page tells items apart only by the
                 // NavLink string passed back.
-                __builder.AddComponentParameter(8, "NavItemClicked", EventCallback.Factory.Create<string>(this, OnNavItemClicked));
-                __builder.AddAttribute(9, "ChildContent", (RenderFragment)(__builder2 =>
+                builder.AddComponentParameter(8, "NavItemClicked", EventCallback.Factory.Create<string>(this, OnNavItemClicked));
+                builder.AddAttribute(9, "ChildContent", (RenderFragment)(childBuilder =>
                 {
                     // An image takes priority; the CssClass icon is used only when Image is null.
                     if (item.Image != null)
                     {
-                        __builder2.OpenElement(10, "img");
-                        __builder2.AddAttribute(11, "class", "icon");
-                        __builder2.AddAttribute(12, "src", item.Image.src);
-                        __builder2.AddAttribute(13, "alt", item.Image.alt);
-                        __builder2.CloseElement();
+                        childBuilder.OpenElement(10, "img");
+                        childBuilder.AddAttribute(11, "class", "icon");
+                        childBuilder.AddAttribute(12, "src", item.Image.src);
+                        childBuilder.AddAttribute(13, "alt", item.Image.alt);
+                        childBuilder.CloseElement();
                     }
                     else
                     {
-                        __builder2.OpenElement(14, "i");
-                        __builder2.AddAttribute(15, "class", item.CssClass);
-                        __builder2.CloseElement();
+                        childBuilder.OpenElement(14, "i");
+                        childBuilder.AddAttribute(15, "class", item.CssClass);
+                        childBuilder.CloseElement();
                     }
                 }));
-                __builder.CloseComponent();
+                builder.CloseComponent();
             }
-            __builder.CloseElement();
+            builder.CloseElement();
         }
 
 
