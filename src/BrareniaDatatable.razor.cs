@@ -6,11 +6,6 @@ namespace MireVel
     public partial class BrareniaDatatable
     {
         /// <summary>
-        /// Holds a script module reference for this table.
-        /// </summary>
-        private IJSObjectReference? js;
-
-        /// <summary>
         /// Defaults to a fresh GUID per instance so several tables on one page get distinct element
         /// ids for the script call.
         /// </summary>

@@ -101,7 +101,6 @@ public class BrareniaDatatable2 : ComponentBase
     private string SearchPropertyValue(BrareniaDatatable.Column col, object item)
     {
         var type = item.GetType();
-        var fields = item.GetType().GetFields();
         // Matches the column key against public properties only, ignoring case; fields are never
         // read. A key that matches no property yields an empty cell rather than an error.
         var selectedProp = type.GetProperties().FirstOrDefault(prop => prop.Name.ToLower() == col.key.ToLower());

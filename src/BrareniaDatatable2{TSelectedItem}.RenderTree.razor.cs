@@ -41,7 +41,6 @@ namespace MireVel
                     // The cast throws InvalidCastException when a row object is not a
                     // TSelectedItem.
                     SelectedItem = (TSelectedItem)item;
-                    testItem = item;
                     return SelectedItemChanged.InvokeAsync(SelectedItem);
                 }));
                 // Marks the row whose object equals SelectedItem by the default comparer for

@@ -14,8 +14,6 @@ namespace MireVel
         [Parameter]
         public int[] PageSizeList { get; set; } = new int[] { 10, 25, 50 };
 
-        object? testItem { get; set; }
-
         /// <summary>
         /// Two-way bindable with SelectedItemChanged: a row click assigns it and then raises the
         /// callback.
@@ -64,7 +62,6 @@ namespace MireVel
         private string? SearchPropertyValue(BrareniaDatatable.Column col, object item)
         {
             var type = item.GetType();
-            var props = item.GetType().GetFields();
 
             var val = type.GetProperties().FirstOrDefault(prop => prop.Name.ToLower() == col.key.ToLower());
 

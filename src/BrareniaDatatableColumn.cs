@@ -22,7 +22,7 @@ public class cBrareniaDatatableColumn<TTableItem>
     /// <summary>
     /// Gets the property value as compiled
     /// </summary>
-    internal Func<TTableItem, object> CompiledField => compiledField ?? (compiledField = compiledField = Field.Compile());
+    internal Func<TTableItem, object> CompiledField => compiledField ?? (compiledField = Field.Compile());
 }
 
 public class cImage

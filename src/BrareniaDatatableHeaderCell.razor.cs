@@ -57,7 +57,7 @@ public class BrareniaDatatableHeaderCell<TTableItem> : ComponentBase, IDisposabl
     {
         // Passes direction and this column to the table; the table compares against "asc" and
         // "desc".
-        SortEventHandler.InvokeAsync(new DataTableSortEventArgs<TTableItem>(sortDirection, Item)); ; 
+        SortEventHandler.InvokeAsync(new DataTableSortEventArgs<TTableItem>(sortDirection, Item));
         return Task.FromResult(true);
     }
 
