@@ -63,12 +63,12 @@ namespace MireVel
         {
             var type = item.GetType();
 
-            var val = type.GetProperties().FirstOrDefault(prop => prop.Name.ToLower() == col.key.ToLower());
+            var selectedProp = type.GetProperties().FirstOrDefault(prop => prop.Name.ToLower() == col.key.ToLower());
 
-            if (val == null)
+            if (selectedProp == null)
                 return "";
 
-            var value = val.GetValue(item);
+            var value = selectedProp.GetValue(item);
             if (value != null)
                 return value.ToString();
 
